@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class EndOfWorld : MonoBehaviour
+{
+    public void  Update()
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+[System.Serializable]
+    public class d : MonoBehaviour {
+    public GameObject dieCallbackObject;
+    
+            public virtual void  Update()
+            {
+            }
+
+            public virtual void  DieCallback()
+            {
+                dieCallbackObject.SendMessage("DieCallback");
+            }
+    }
