@@ -159,7 +159,7 @@ public static class Scenes
     static GameObject Model(GameObject owner)
     {
         var model = Place(owner.name + " model", owner.transform.position, owner.transform);
-        model.AddComponent<Renderer>();
+        model.AddComponent<Renderer>().material.color = new Color(0, 0, 1);
         model.AddComponent<Animation>();
         return model;
     }

@@ -238,7 +238,7 @@ namespace UnityEngine
         public static void Box(Rect position, string text) => shown.Add(text);
 
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) =>
-            shown.Add("[" + image.name + (matrix.angle == 0 ? "" : $" turned {matrix.angle:0}") + "]");
+            shown.Add("[" + image.name + (Math.Abs(matrix.angle) < 0.5f ? "" : $" turned {matrix.angle:0}") + "]");
 
         // the button with this label reports the click in the next frame
         public static void Click(string label) => clicked = label;
