@@ -50,7 +50,7 @@ public static class Scenes
         booster.AddComponent<SelfDestructor>();
         var enemyShot = Shot(1, 3);
         Electron(new Vector3(-5, 3.5f, 0), new Vector3(-6, 4, 0), rules, booster, enemyShot, floatingText);
-        Electron(new Vector3(10, 5, 0), new Vector3(11, 6, 0), rules, booster, enemyShot, floatingText);
+        Electron(new Vector3(6, 4.5f, 0), new Vector3(7, 5.5f, 0), rules, booster, enemyShot, floatingText);
         var electron = Place("electron", new Vector3(14, -2.5f, 0), null);
         Sphere(electron, 0.5f);
         electron.AddComponent<Electron>();
