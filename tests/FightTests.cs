@@ -136,12 +136,15 @@ public class FightTests
         game.AddToScore(-50);
         Assert.Equal(0, game.Score());
         Level1();
-        game.IncreaseScoreMultiplier();
-        game.IncreaseScoreMultiplier();
+        Player.StartCoroutine(Player.HitByEnemy());
+        for (int i = 0; i < 3; i++) game.IncreaseScoreMultiplier();
+        Assert.True(Floats("health+"));
+        Assert.Equal(4, Player.CurrentHealth());
+        for (int i = 0; i < 3; i++) game.IncreaseScoreMultiplier();
         Assert.False(Floats("health max"));
         game.IncreaseScoreMultiplier();
         Assert.True(Floats("health max"));
         Find("electron").GetComponent<Electron>().Die();
-        Assert.Equal(400, game.Score());
+        Assert.Equal(800, game.Score());
     }
 }

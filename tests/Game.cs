@@ -35,7 +35,8 @@ static class Game
     public static PlayerController Player => Find("player").GetComponent<PlayerController>();
     public static Vector3 PlayerAt => Find("player").transform.position;
     public static bool Shows(string text) => Engine.screen.Contains(text);
-    public static bool Floats(string text) => Engine.objects.Any(o => o.activeSelf && o && o.GetComponent<TextMesh>()?.text == text);
+    public static GameObject Floating(string text) => Engine.objects.FirstOrDefault(o => o.activeSelf && o && o.GetComponent<TextMesh>()?.text == text);
+    public static bool Floats(string text) => Floating(text) != null;
 
     // the mouse over a point of the world, as the camera sees it at the player's depth
     public static void Aim(Vector3 target)
