@@ -54,7 +54,7 @@ public static class Scenes
         var electron = Place("electron", new Vector3(14, -2.5f, 0), null);
         Sphere(electron, 0.5f);
         electron.AddComponent<Electron>();
-        electron.AddComponent<TextSpawner>().textMeshObject = floatingText;
+        Spawner(electron, floatingText, 1);
 
         Player(floatingText);
     }
@@ -71,9 +71,7 @@ public static class Scenes
         controller.playerModel = model;
         controller.hitbox = hitbox.gameObject;
         controller.hitboxParentTransform = player.transform;
-        var spawner = player.AddComponent<TextSpawner>();
-        spawner.textMeshObject = floatingText;
-        spawner.yOffset = 2.5f;
+        Spawner(player, floatingText, 2.5f);
         player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
         var animations = player.AddComponent<PlayerAnimations>();
         animations.playerModel = model;
@@ -120,7 +118,7 @@ public static class Scenes
         var dangerous = electron.AddComponent<DangerousElectron>();
         dangerous.wanderPoints = new[] { Place("wander point", at, null).transform, Place("wander point", wanderTo, null).transform };
         dangerous.deathSpawnObject = booster;
-        electron.AddComponent<TextSpawner>().textMeshObject = floatingText;
+        Spawner(electron, floatingText, 1);
         electron.AddComponent<CharColors>().charObjects = new[] { model };
         var animations = electron.AddComponent<ElectronAnimations>();
         animations.electronModel = model;
@@ -144,6 +142,13 @@ public static class Scenes
         shot.gameObject.AddComponent<Spinner>();
         shot.gameObject.AddComponent<SelfDestructor>().lifespanInSeconds = lifespan;
         return shot.gameObject;
+    }
+
+    static void Spawner(GameObject owner, GameObject floatingText, float yOffset)
+    {
+        var spawner = owner.AddComponent<TextSpawner>();
+        spawner.textMeshObject = floatingText;
+        spawner.yOffset = yOffset;
     }
 
     static GameObject Text(string name, string text)
