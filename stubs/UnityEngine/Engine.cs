@@ -224,7 +224,7 @@ namespace UnityEngine
         public static GUIStyle none = new GUIStyle();
     }
 
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+    public enum ScaleMode { ScaleToFit }
 
     // records what is drawn; layout places nothing
     public static class GUI

@@ -77,7 +77,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
     }
 
     public static class Physics
@@ -104,7 +103,7 @@ namespace UnityEngine
                     near = Mathf.Max(near, Mathf.Min(a, b));
                     far = Mathf.Min(far, Mathf.Max(a, b));
                 }
-                if (near <= far) hits.Add(new RaycastHit { collider = collider, distance = near });
+                if (near <= far) hits.Add(new RaycastHit { collider = collider });
             }
             return hits.ToArray();
         }
