@@ -30,20 +30,22 @@ static class Game
         foreach (var command in commands) Assert.True(ConsolePlayer.Do(command), command);
     }
 
-    public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name && o.activeSelf && o);
-    public static GameObject[] All(string name) => Engine.objects.Where(o => o.name == name && o.activeSelf && o).ToArray();
+    static GameObject[] Live => Engine.objects.Where(o => o.activeSelf && o).ToArray();
+    public static GameObject[] All(string name) => Live.Where(o => o.name == name).ToArray();
+    public static GameObject Find(string name) => All(name).FirstOrDefault();
     public static PlayerController Player => Find("player").GetComponent<PlayerController>();
     public static Vector3 PlayerAt => Find("player").transform.position;
     public static bool Shows(string text) => Engine.screen.Contains(text);
-    public static GameObject Floating(string text) => Engine.objects.FirstOrDefault(o => o.activeSelf && o && o.GetComponent<TextMesh>()?.text == text);
+    public static GameObject Floating(string text) => Live.FirstOrDefault(o => o.GetComponent<TextMesh>()?.text == text);
     public static bool Floats(string text) => Floating(text) != null;
 
     // the mouse over a point of the world, as the camera sees it at the player's depth
     public static void Aim(Vector3 target)
     {
-        var camera = Camera.main.transform.position;
-        float depth = Vector3.Distance(PlayerAt, camera), halfHeight = depth * Mathf.Sin(Mathf.Deg2Rad * 30) / Mathf.Cos(Mathf.Deg2Rad * 30);
-        float x = ((target.x - camera.x) / (halfHeight * 4 / 3) + 1) * 400, y = ((target.y - camera.y) / halfHeight + 1) * 300;
+        var camera = Camera.main;
+        float depth = Vector3.Distance(PlayerAt, camera.transform.position);
+        Vector3 low = camera.ScreenToWorldPoint(new Vector3(0, 0, depth)), high = camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, depth));
+        float x = (target.x - low.x) / (high.x - low.x) * Screen.width, y = (target.y - low.y) / (high.y - low.y) * Screen.height;
         Play(FormattableString.Invariant($"mouse {x} {y}"));
     }
 
