@@ -124,11 +124,11 @@ public class PlayerController : MonoBehaviour {
 	public virtual void HandleMoveInput (){
 		
 		if (charController.isGrounded){
-			animationController.FadeInAnim(animationController.idleAnimName, 0.1f);
 			
 			airYSpeed = 0;
 			airXSpeed = 0;
 			if (isFallingFromJump){
+				animationController.FadeInAnim(animationController.idleAnimName, 0.1f);
 				dottedTrail.isActive = false;
 				isFallingFromJump = false;
 			
@@ -237,7 +237,7 @@ public class PlayerController : MonoBehaviour {
 	public virtual void Jump (){
 		if (ignoreNextJump) {
 			ignoreNextJump = false;
-			return;
+			if (!isChargingJump) return;
 		}
 		
 		

@@ -74,7 +74,7 @@ public class FlowTests
         Play("click unpause");
         Assert.Equal(1, Time.timeScale);
         Play("press Jump", "release Jump");
-        Assert.Equal(2, Player.JumpsLeft());
+        Assert.Equal(1, Player.JumpsLeft());
         Play("press Pause", "release Pause", "press Pause");
         Assert.Equal(1, Time.timeScale);
         Play("release Pause", "press Pause", "click restart", "wait 1");

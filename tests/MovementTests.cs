@@ -48,6 +48,8 @@ public class MovementTests
         Assert.Equal(3, Player.JumpsLeft());
         Play("wait 70");
         Assert.Empty(All("dot"));
+        Play("press Jump", "wait 5");
+        Assert.Equal("charge", Clip);
     }
 
     [Fact]
