@@ -128,7 +128,7 @@ public static class Scenes
         weapon.projectileObject = shot;
         weapon.firingPoints = new[] { new Vector3(0.5f, 0.5f, 0), new Vector3(0.5f, -0.5f, 0), new Vector3(-0.5f, 0, 0) }
             .Select(offset => Place("firing point", at + offset, electron.transform).transform).ToArray();
-        electron.AddComponent<d>().dieCallbackObject = rules;
+        electron.AddComponent<DieCallbackSender>().dieCallbackObject = rules;
     }
 
     static GameObject Shot(int team, float lifespan)

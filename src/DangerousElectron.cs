@@ -242,7 +242,7 @@ public class DangerousElectron : Electron
         pointDisplay.DisplayText("+" + theAddScore.ToString());
         GameManager.Singleton().AddToScore(theAddScore);
 
-        d theDieCallback = GetComponent(typeof(d)) as d;
+        DieCallbackSender theDieCallback = GetComponent(typeof(DieCallbackSender)) as DieCallbackSender;
         if(theDieCallback)
         {
             theDieCallback.DieCallback();

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-    public class d : MonoBehaviour {
+    public class DieCallbackSender : MonoBehaviour {
     public GameObject dieCallbackObject;
     
             public virtual void  Update()
