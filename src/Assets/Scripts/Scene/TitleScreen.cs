@@ -52,12 +52,12 @@ public class TitleScreen : MonoBehaviour
 	{
 		GUI.skin = titleScreenSkin;
 		float bottomRightMarginSpace = Screen.height;
-		float imageX = titleGraphic.height;
-		float imageY = titleGraphic.width;
-		float zoomScale = bottomRightMarginSpace / imageX;
+		float imageHeight = titleGraphic.height;
+		float imageWidth = titleGraphic.width;
+		float zoomScale = bottomRightMarginSpace / imageHeight;
 		zoomScale = Mathf.Min(1, zoomScale);
-		float zoomImageXSize = imageY * zoomScale;
-		float zoomImageYSize = imageX * zoomScale;
+		float zoomImageXSize = imageWidth * zoomScale;
+		float zoomImageYSize = imageHeight * zoomScale;
 		GUI.DrawTexture(new Rect(Screen.width - zoomImageXSize, Screen.height - zoomImageYSize, zoomImageXSize, zoomImageYSize), titleGraphic, ScaleMode.ScaleToFit);
 		if (highScore > 0) {
 			GUI.skin = scoreSkin;
