@@ -10,7 +10,7 @@ public class GameManager
     private int score;
     private GameObject playerObject;
     private AudioSource musicSource;
-    private object originalFixedDeltaTime;
+    private float originalFixedDeltaTime;
     private bool isSlowMo;
     private bool isPaused;
 
@@ -123,7 +123,7 @@ public class GameManager
         if(!isSlowMo)
             originalFixedDeltaTime = Time.fixedDeltaTime;
         else
-            Time.fixedDeltaTime = (float)originalFixedDeltaTime;
+            Time.fixedDeltaTime = originalFixedDeltaTime;
 
         isSlowMo = true;
         Time.fixedDeltaTime *= 0.1f;
@@ -136,7 +136,7 @@ public class GameManager
             return;
 
         isSlowMo = false;
-        Time.fixedDeltaTime = (float)originalFixedDeltaTime;
+        Time.fixedDeltaTime = originalFixedDeltaTime;
         Time.timeScale = 1.0f;
     }
 
@@ -172,7 +172,7 @@ public class GameManager
         if(!isPaused)
             return;
 		
-		Time.fixedDeltaTime = (float)originalFixedDeltaTime;
+		Time.fixedDeltaTime = originalFixedDeltaTime;
         Time.timeScale = 1;
 
         isPaused = false;
