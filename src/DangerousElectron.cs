@@ -114,9 +114,9 @@ public class DangerousElectron : Electron
 				
 				// set the initial z-axis rotation
                 if( targetWanderPoint.position.x >= transform.position.x )
-                	lookDir = new Vector3( (float)1.0, ( float )0.0, -1 );
+                	lookDir = new Vector3( 1.0f, 0.0f, -1 );
                 else
-	                lookDir = new Vector3( -1, ( float )0.0, -1 );
+	                lookDir = new Vector3( -1, 0.0f, -1 );
 				
             }
             //move to wander points
@@ -153,20 +153,20 @@ public class DangerousElectron : Electron
             if(targetWanderPointIndex >= wanderPoints.Length - 1)
             {
                 targetWanderPointIndex = 0;
-                targetWanderPoint = wanderPoints[ 0 ] as Transform;
+                targetWanderPoint = wanderPoints[ 0 ];
             }
             else
             {
                 targetWanderPointIndex++;
-                targetWanderPoint = wanderPoints[targetWanderPointIndex] as Transform;
+                targetWanderPoint = wanderPoints[targetWanderPointIndex];
             }
         }
 		
         // Correct the z-axis orientation (always pointing out of screen).
         if( targetWanderPoint.position.x >= transform.position.x )
-            lookDir = new Vector3( (float)1.0, ( float )0.0, -0.5f );
+            lookDir = new Vector3( 1.0f, 0.0f, -0.5f );
         else
-            lookDir = new Vector3( ( float )-1.0, ( float )0.0, -0.5f );
+            lookDir = new Vector3( -1.0f, 0.0f, -0.5f );
 }
 	#endregion
     
