@@ -27,7 +27,6 @@ public class EnemyWeapon : MonoBehaviour
     {
         yield return new WaitForSeconds(fireDelay);
 
-        int theCount = 0;
         float theZCoord = 0.0f;
         Projectile theProjectileStats = projectileObject.GetComponent(typeof(Projectile)) as Projectile;
         if(theProjectileStats)
@@ -42,7 +41,6 @@ public class EnemyWeapon : MonoBehaviour
             GameObject theProjectile = Instantiate(projectileObject, _firingPoint.position, Quaternion.identity) as GameObject;
             theProjectile.transform.position = new Vector3(theProjectile.transform.position.x, theProjectile.transform.position.y, theZCoord);
             theProjectile.rigidbody.velocity = theFireVel;
-            theCount++;
         }
         yield break;
     }

@@ -25,7 +25,6 @@ public class PlayerWeapon : MonoBehaviour
 			lastFireTime = Time.time;
 			GameObject theMainProjectile = (GameObject)Instantiate(mainProjectile, firingTransform.position, Quaternion.FromToRotation(Vector3.right, aDir));
 			theMainProjectile.rigidbody.velocity = aDir * mainProjectileSpeed;
-			Projectile theProjectile = (Projectile)theMainProjectile.GetComponent(typeof(Projectile));
 			playerFace.SetFace(playerFace.joyFace);
 			yield return new WaitForSeconds(0.5f);
 			playerFace.SetFace(playerFace.defaultFace);
