@@ -16,12 +16,12 @@ public class TextSpawner : MonoBehaviour
     {
         Vector3 position = transform.position;
         position.y = position.y + yOffset;
-        GameObject gameObject =
+        GameObject textObject =
             (GameObject)
             UnityEngine.Object.Instantiate(textMeshObject, position, Quaternion.identity);
-        TextMesh component = (TextMesh)gameObject.GetComponent(typeof(TextMesh));
-        component.text = aString;
-        return gameObject;
+        TextMesh textMesh = (TextMesh)textObject.GetComponent(typeof(TextMesh));
+        textMesh.text = aString;
+        return textObject;
     }
 
     public virtual void Main()
