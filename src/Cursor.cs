@@ -60,8 +60,8 @@ public class Cursor : MonoBehaviour
         Matrix4x4 theOrigMatrix = GUI.matrix;
         
         //90 degress is up
-        float theRoateDegs = 90 - player.CursorAngle() * Mathf.Rad2Deg;
-        GUIUtility.RotateAroundPivot(theRoateDegs, theAARotPoint);
+        float theRotateDegs = 90 - player.CursorAngle() * Mathf.Rad2Deg;
+        GUIUtility.RotateAroundPivot(theRotateDegs, theAARotPoint);
 
         GUI.DrawTexture (theCursorRect,
                 currentCursor,
