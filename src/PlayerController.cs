@@ -167,7 +167,7 @@ public class PlayerController : MonoBehaviour {
 		
 		
 		var horizInput = Input.GetAxisRaw( "Horizontal" );
-		var jumpVector = new Vector3 (horizInput, 0, 0);
+		var moveVector = new Vector3 (horizInput, 0, 0);
 		var jumpButton = Input.GetButtonDown ("Jump");
 		var jumpButtonHeld = Input.GetButton ("Jump");
 		var jumpButtonUp = Input.GetButtonUp ("Jump");
@@ -200,9 +200,9 @@ public class PlayerController : MonoBehaviour {
 			if (airYSpeed < 0) return;
 			
 			if (Mathf.Abs(horizInput) > 0.1f && !isChargingJump) {
-				jumpVector = jumpVector.normalized;
-				lookDirection = new Vector3(jumpVector.x, 0, -1);
-				var theMovement = jumpVector * movementSpeed;
+				moveVector = moveVector.normalized;
+				lookDirection = new Vector3(moveVector.x, 0, -1);
+				var theMovement = moveVector * movementSpeed;
 				theMovement *= Time.deltaTime;
 				
 				
